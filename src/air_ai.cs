@@ -1,0 +1,395 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Enemy aircraft. While alive it flies forward each frame and steers by the action value: 0 chases
+/// enemy, 1 returns to mother, 3 pulls up near the sea. At zero hp it tumbles and sinks until y
+/// reaches -10, then waits for reborn.
+/// </summary>
+[Serializable]
+public class air_ai : MonoBehaviour
+{
+	public float damage;
+	public float speed;
+	public float max_hp;
+	public float cur_hp;
+	public float rot;
+	public Vector3 dir;
+	public int action;
+	public float rand_height;
+	public GameObject enemy;
+	public GameObject mother;
+	public bool fire;
+	public float lastfire;
+	public GameObject[] weapon_fire;
+	public explosion_manager explosion_manager;
+	public hp_con hp_con;
+	public GameObject body;
+	public bool in_reborn;
+	private AudioSource audio;
+	public virtual void Start()
+	{
+		// Scales speed by a random factor in [1, 1.2) so aircraft of one type don't fly in
+		// lockstep.
+		speed *= 1f + UnityEngine.Random.value * 0.2f;
+		int num = UnityEngine.Random.Range(0, 180);
+		Vector3 vector = this.transform.eulerAngles;
+		vector.y = (float)num;
+		Vector3 vector2;
+		Vector3 vector3 = (vector2 = vector);
+		this.transform.eulerAngles = vector3;
+		vector = vector2;
+		this.cur_hp = this.max_hp;
+		int num2 = 0;
+		GameObject[] array = this.weapon_fire;
+		int num3 = array.Length;
+		while (num2 < num3)
+		{
+			array[num2].GetComponent<Renderer>().enabled = false;
+			num2++;
+		}
+		GameObject gameObject = null;
+		gameObject = GameObject.FindWithTag("explo");
+		if (gameObject)
+		{
+			this.explosion_manager = (explosion_manager)gameObject.GetComponent("explosion_manager");
+		}
+	}
+
+	public virtual void Update()
+	{
+		// Dead aircraft skip steering and firing. Below y = -10 they stop moving entirely until
+		// reborn puts them back at the mother.
+		if (this.cur_hp <= 0f)
+		{
+			Vector3 vector = this.transform.position;
+			if (vector.y > -10f)
+			{
+				Vector3 vector2 = this.transform.eulerAngles;
+				float num = vector2.x + Time.deltaTime * 30f;
+				Vector3 vector3 = this.transform.eulerAngles;
+				vector3.x = num;
+				Vector3 vector4;
+				Vector3 vector5 = (vector4 = vector3);
+				this.transform.eulerAngles = vector5;
+				vector3 = vector4;
+				Vector3 vector6 = this.transform.localEulerAngles;
+				float num2 = vector6.z + Time.deltaTime * 600f;
+				Vector3 vector7 = this.transform.localEulerAngles;
+				vector7.z = num2;
+				Vector3 vector8;
+				Vector3 vector9 = (vector8 = vector7);
+				this.transform.localEulerAngles = vector9;
+				vector7 = vector8;
+				Vector3 vector10 = this.transform.position;
+				float num3 = vector10.y - Time.deltaTime;
+				Vector3 vector11 = this.transform.position;
+				vector11.y = num3;
+				Vector3 vector12;
+				Vector3 vector13 = (vector12 = vector11);
+				this.transform.position = vector13;
+				vector11 = vector12;
+				this.transform.Translate(this.transform.forward * Time.deltaTime * this.speed, Space.World);
+			}
+			return;
+		}
+		this.transform.Translate(this.transform.forward * Time.deltaTime * this.speed, Space.World);
+		if (this.action == 0 && this.enemy)
+		{
+			// rand_height, set in ai, makes the aircraft aim above the target instead of at its
+			// centre.
+			Vector3 vector14 = this.enemy.transform.position + new Vector3(0f, this.rand_height, 0f);
+			Vector3 vector15 = vector14 - this.transform.position;
+			this.dir = vector15.normalized;
+			this.transform.forward = Vector3.Lerp(this.transform.forward, this.dir, Time.deltaTime * this.rot);
+		}
+		else if (this.action == 1)
+		{
+			Vector3 vector16 = this.mother.transform.position + new Vector3(0f, 6f, 0f);
+			Vector3 vector17 = vector16 - this.transform.position;
+			this.dir = vector17.normalized;
+			this.transform.forward = Vector3.Lerp(this.transform.forward, this.dir, Time.deltaTime * this.rot);
+		}
+		Vector3 vector18 = this.transform.position;
+		// Above 2 units the nose is eased level so the aircraft doesn't dive into the sea. At or
+		// below it the action is forced to 3 and the pitch is rotated upward at 90 degrees per
+		// second.
+		if (vector18.y > 2f)
+		{
+			Vector3 vector19 = this.transform.forward;
+			float num4 = Mathf.Lerp(vector19.y, 0f, Time.deltaTime * this.rot);
+			Vector3 vector20 = this.transform.forward;
+			vector20.y = num4;
+			Vector3 vector21 = vector20;
+			this.transform.forward = vector21;
+		}
+		else
+		{
+			this.action = 3;
+			Vector3 vector23 = this.transform.localEulerAngles;
+			float num5 = vector23.x - Time.deltaTime * 90f;
+			Vector3 vector24 = this.transform.localEulerAngles;
+			vector24.x = num5;
+			Vector3 vector25 = vector24;
+			this.transform.localEulerAngles = vector25;
+		}
+		if (this.fire)
+		{
+			// Starts a coroutine every frame while fire is true. do_fire's 0.2 s check on lastfire
+			// is what limits the real rate to one shot per 0.2 s.
+			base.StartCoroutine(this.do_fire());
+			this.body.GetComponent<AudioSource>().volume = 1f;
+		}
+		else
+		{
+			this.body.GetComponent<AudioSource>().volume = 0f;
+		}
+	}
+
+	public virtual IEnumerator do_fire()
+	{
+		// lastfire is set before the 0.05 s yield, so overlapping coroutines started in later
+		// frames fail this check.
+		if (Time.time > this.lastfire + 0.2f)
+		{
+			this.lastfire = Time.time;
+			int num = 0;
+			GameObject[] array = this.weapon_fire;
+			int num2 = array.Length;
+			while (num < num2)
+			{
+				array[num].GetComponent<Renderer>().enabled = true;
+				num++;
+			}
+			yield return new WaitForSeconds(0.05f);
+			int num3 = 0;
+			GameObject[] array2 = this.weapon_fire;
+			int num4 = array2.Length;
+			while (num3 < num4)
+			{
+				array2[num3].GetComponent<Renderer>().enabled = false;
+				num3++;
+			}
+			RaycastHit hit;
+			// Only hits on objects tagged Player in another layer do damage. Layer marks the side,
+			// so same-side ships are skipped.
+			if (Physics.Raycast(this.transform.position, this.transform.forward, out hit, 50.1f) && hit.transform.tag == "Player" && hit.transform.gameObject.layer != this.gameObject.layer)
+			{
+				this.explosion_manager.do_hit_small(hit.transform.position + new Vector3(2f - UnityEngine.Random.value * 4f, 3f - UnityEngine.Random.value * 2f, 2f - UnityEngine.Random.value * 4f));
+				this.hp_con = (hp_con)hit.transform.GetComponent("hp_con");
+				// A shielded ship still shows the hit effect but takes no damage.
+				if (this.hp_con && !this.hp_con.ship_con.in_sheild)
+				{
+					this.hp_con.GetDamage((int)this.damage);
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Runs on a timer from Main. Picks the nearest Player-tagged object on another layer as
+	/// target. With no target it heads home or wanders, and without a live mother it destroys
+	/// itself with 500 damage.
+	/// </summary>
+	public virtual void ai()
+	{
+		GameObject[] array = null;
+		array = GameObject.FindGameObjectsWithTag("Player");
+		float num = 0f;
+		num = 99999f;
+		this.enemy = null;
+		int num2 = 0;
+		GameObject[] array2 = array;
+		int num3 = array2.Length;
+		while (num2 < num3)
+		{
+			if (array2[num2].layer == base.gameObject.layer)
+			{
+				// Nulls this entry only in the array returned by FindGameObjectsWithTag, so scene
+				// objects are untouched.
+				array2[num2] = null;
+			}
+			else
+			{
+				float num4 = 0f;
+				num4 = Vector3.Distance(array2[num2].transform.position, this.transform.position);
+				if (num4 < num)
+				{
+					this.enemy = array2[num2];
+					num = num4;
+				}
+			}
+			num2++;
+		}
+		if (this.enemy)
+		{
+			// About 70% of the time it aims 0.5 to 1.5 units above the target, otherwise 3 to 13
+			// units above for a higher pass.
+			if (UnityEngine.Random.value > 0.3f)
+			{
+				this.action = 0;
+				this.rand_height = 0.5f + UnityEngine.Random.value * 1f;
+			}
+			else
+			{
+				this.action = 0;
+				this.rand_height = 3f + UnityEngine.Random.value * 10f;
+			}
+		}
+		else if (this.mother)
+		{
+			num = Vector3.Distance(this.mother.transform.position, this.transform.position);
+			// Within 30 units of the mother it wanders instead of homing, so it doesn't circle on
+			// top of the carrier.
+			if (num < 30f)
+			{
+				Vector3 vector = this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f);
+				this.dir = vector.normalized;
+				this.dir.y = UnityEngine.Random.value;
+				this.action = 2;
+			}
+			else
+			{
+				this.action = 1;
+			}
+		}
+		else
+		{
+			Vector3 vector2 = this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f);
+			this.dir = vector2.normalized;
+			this.dir.y = UnityEngine.Random.value;
+			this.action = 2;
+			this.GetDamage(500f);
+		}
+		if (this.mother)
+		{
+			Vector3 vector3 = this.mother.transform.position;
+			// A mother below y = -4 counts as sunk, and the aircraft is killed with it.
+			if (vector3.y < -4f)
+			{
+				this.GetDamage(500f);
+			}
+		}
+		else
+		{
+			this.GetDamage(500f);
+		}
+		Vector3 vector4 = this.transform.position;
+		if (vector4.y < 2f)
+		{
+			Vector3 vector5 = this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f);
+			this.dir = vector5.normalized;
+			this.dir.y = 1f;
+			this.action = 3;
+		}
+	}
+
+	/// <summary>
+	/// Fires when the target lies within about 18 degrees of the nose (dot &gt; 0.95).
+	/// </summary>
+	public virtual void aim()
+	{
+		this.fire = false;
+		if (this.cur_hp > 0f && this.enemy)
+		{
+			Vector3 vector = this.enemy.transform.position - this.transform.position;
+			float num = Vector3.Dot(this.transform.forward, vector.normalized);
+			if (num > 0.95f)
+			{
+				this.fire = true;
+				int num2 = 0;
+				GameObject[] array = this.weapon_fire;
+				int num3 = array.Length;
+				while (num2 < num3)
+				{
+					array[num2].GetComponent<ParticleEmitter>().emit = true;
+					num2++;
+				}
+			}
+		}
+		if (!this.fire)
+		{
+			int num4 = 0;
+			GameObject[] array2 = this.weapon_fire;
+			int num5 = array2.Length;
+			while (num4 < num5)
+			{
+				array2[num4].GetComponent<ParticleEmitter>().emit = false;
+				num4++;
+			}
+		}
+	}
+
+	public virtual void GetDamage(float damage_in)
+	{
+		// Ignores damage once dead, so dead() and reborn run only once for each death.
+		if (this.cur_hp <= 0f)
+		{
+			return;
+		}
+		this.cur_hp -= damage_in;
+		if (this.cur_hp <= 0f)
+		{
+			this.dead();
+		}
+	}
+
+	public virtual void dead()
+	{
+		this.explosion_manager.do_smoke_trail_small(3, this.transform.position);
+		// The collider is off and the tag is changed so Player searches and hits skip the wreck
+		// until reborn.
+		this.GetComponent<Collider>().enabled = false;
+		this.gameObject.tag = "dead";
+		if (!this.in_reborn)
+		{
+			base.StartCoroutine(this.reborn());
+		}
+	}
+
+	public virtual IEnumerator reborn()
+	{
+		this.in_reborn = true;
+		yield return new WaitForSeconds(5f);
+		// After 5 s the aircraft respawns at the mother's position with full hp. The tag goes back
+		// to air, but the collider stays as dead() left it.
+		if (this.in_reborn)
+		{
+			this.gameObject.tag = "air";
+			this.transform.position = this.mother.transform.position;
+			this.transform.eulerAngles = new Vector3(0f, UnityEngine.Random.value * 180f, 0f);
+			this.cur_hp = this.max_hp;
+			this.in_reborn = false;
+		}
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.layer == base.gameObject.layer)
+		{
+			return;
+		}
+		paodan_con paodan_con = null;
+		paodan_con = (paodan_con)other.GetComponent("paodan_con");
+		// Player shells from another layer do damage only while alive, but they are destroyed on
+		// contact either way.
+		if (paodan_con && paodan_con.gameObject.layer != base.gameObject.layer)
+		{
+			float num = paodan_con.damage;
+			if (this.cur_hp > 0f)
+			{
+				this.GetDamage(num);
+				this.explosion_manager.do_explosion_small((other.transform.position + this.transform.position) / 2f);
+			}
+			UnityEngine.Object.Destroy(other.gameObject);
+		}
+	}
+
+	public virtual void Main()
+	{
+		// Random repeat intervals spread the ai and aim calls of many aircraft across frames.
+		this.InvokeRepeating("ai", 1f, UnityEngine.Random.Range(1.3f, 2.7f));
+		this.InvokeRepeating("aim", 1f, UnityEngine.Random.Range(0.25f, 0.5f));
+	}
+}
