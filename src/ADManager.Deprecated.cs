@@ -72,6 +72,7 @@ public sealed class MyAdAndPayTool
 
     public static void InitSdk()
     {
+        ADManager.Instance.InitSDK();
     }
     /// <summary>
     /// 播放Video视频广告
@@ -79,6 +80,7 @@ public sealed class MyAdAndPayTool
     /// <param name="position">广告位id，上传后台中的cat</param>
     public static void ShowVideo(AdShowType position, System.Action successCallback, System.Action failCallback = null)
     {
+        ADManager.Instance.ShowVideo((int)position, successCallback, failCallback);
     }
 
     static bool isMusicOnTemp = false;
@@ -90,14 +92,31 @@ public sealed class MyAdAndPayTool
     
     public static void ChangeMusicAndLoadData( bool flag )
     {
+        ChangeMusic(flag);
+        ShowLoadData(flag);
     }
 
     public static void ChangeMusic(bool flag)
     {
+        // The music pref is 0 while music is on; the ad gets it muted and gives it back after.
+        if (flag)
+        {
+            isMusicOnTemp = PlayerPrefs.GetInt("music") == 0;
+            PlayerPrefs.SetInt("music", 1);
+        }
+        else if (isMusicOnTemp)
+        {
+            PlayerPrefs.SetInt("music", 0);
+        }
     }
     
     public static void ShowLoadData(bool flag)
     {
+        mainbar obj = Object.FindObjectOfType<mainbar>();
+        if (obj)
+        {
+            obj.LoadDateObj.SetActive(flag);
+        }
     }
     /// <summary>
     /// 显示全屏广告
@@ -106,6 +125,18 @@ public sealed class MyAdAndPayTool
     /// <param name="delaySeconds">延迟delaySeconds秒播放</param>
     public static void ShowFullScreenAd(AdShowType position, float delaySeconds = 0, bool isDelay = true)
     {
+        if (PlayerPrefs.GetInt(AD_IsFree) == 1)
+        {
+            return;
+        }
+        if (isDelay)
+        {
+            ADManager.Instance.ShowFullScreenAd((int)position, delaySeconds);
+        }
+        else
+        {
+            ADManager.Instance.ShowFullScreenAd((int)position);
+        }
     }
     /// <summary>
     /// 购买宝石商品
@@ -134,6 +165,7 @@ public sealed class MyAdAndPayTool
     /// </summary>
     public static void SetAdsFree()
     {
+        PlayerPrefs.SetInt(AD_IsFree, 1);
     }
 
 
@@ -151,10 +183,11 @@ public sealed class MyAdAndPayTool
     /// </summary>
     public static void LogEvent(string name, string param)
     {
+        ADManager.Instance.LogEvent(name, param);
     }
 
     public static bool IsVideoReady()
     {
-        return false;
+        return ADManager.Instance.IsVideoReady();
     }
 }

@@ -22,29 +22,42 @@ public class ADManager : MonoBehaviour
             return _instance;
         }
     }
+    void Awake()
+    {
+        _instance = this;
+        InitSDK();
+    }
     public void InitSDK()
     {
+        _jc = new AndroidJavaClass(Class_Name);
+        _jo = _jc.CallStatic<AndroidJavaObject>("init", gameObject.name);
     }
     private void ShowAd(int position)
     {
+        _jo.Call("showAd", position);
     }
 
 
     public void ShowVideo(int position, System.Action successCallback, System.Action failCallback)
     {
+        onVideoRewardSuccess = successCallback;
+        onVideoRewardFail = failCallback;
+        _jo.Call("showVideo", position);
     }
     public bool IsVideoReady()
     {
-        return false;
+        return _jo.Call<bool>("isVideoReady");
     }
 
 
     public void ShowFullScreenAd(int position)
     {
+        ShowAd(position);
     }
 
     public void ShowFullScreenAd(int position, float delaySeconds)
     {
+        StartCoroutine(IShowFullScreenAd(position, delaySeconds));
     }
 
     /// <summary>
@@ -53,19 +66,26 @@ public class ADManager : MonoBehaviour
     IEnumerator IShowFullScreenAd(int position, float delaySeconds)
     {
         yield return StartCoroutine(new WaitForUnscaledTime(delaySeconds));
+        ShowAd(position);
     }
 
     /// <summary>
-    /// Only logs the raw result string.
+    /// The bridge's answer to a video: a result starting "success" rewards, any other fails.
     /// </summary>
     private void handleResult(string result)
     {
         Debug.Log("OnVideoRewardHandleResult result: " + result);
+        System.Action callback = result.StartsWith("success") ? onVideoRewardSuccess : onVideoRewardFail;
+        if (callback != null)
+        {
+            callback();
+        }
     }
 
     #region umeng
     public void LogEvent(string name, string param)
     {
+        _jo.Call("logEvent", name, param);
     }
     #endregion
 

@@ -353,10 +353,11 @@ public class air_ai : MonoBehaviour
 		this.in_reborn = true;
 		yield return new WaitForSeconds(5f);
 		// After 5 s the aircraft respawns at the mother's position with full hp. The tag goes back
-		// to air, but the collider stays as dead() left it.
+		// to air and the collider that dead() turned off comes back on.
 		if (this.in_reborn)
 		{
 			this.gameObject.tag = "air";
+			this.GetComponent<Collider>().enabled = true;
 			this.transform.position = this.mother.transform.position;
 			this.transform.eulerAngles = new Vector3(0f, UnityEngine.Random.value * 180f, 0f);
 			this.cur_hp = this.max_hp;

@@ -46,6 +46,7 @@ public class meldano : MonoBehaviour
 		meldano_url = string.Empty;
 		start_time = Time.time;
 		showed = false;
+		StartCoroutine(this.mark_lunch());
 		uicamera = (UICamera)UnityEngine.Object.FindObjectOfType(typeof(UICamera));
 		ad_tex = (Texture2D)null;
 		if (Application.platform == RuntimePlatform.Android)
@@ -267,7 +268,7 @@ public class meldano : MonoBehaviour
 		{
 			uicamera.enabled = true;
 		}
-		ad_plane.SetActive(false);
+		ad_plane.SetActive(true);
 		in_show = true;
 		showed = true;
 		// The id is recorded once so later weighted picks pass over it.

@@ -48,7 +48,7 @@ public class paodan_con : MonoBehaviour {
 		}
 		
 		//向前飞
-		transform.Translate(transform.forward*speed*Time.deltaTime);
+		transform.Translate(transform.forward*speed*Time.deltaTime, Space.World);
 		// A shell that drops below y of -0.5 has gone into the water and is destroyed at once.
 		if(transform.position.y<-0.5f)
 		{

@@ -17,8 +17,8 @@ public class weapon_con : MonoBehaviour {
 	public virtual void Start () {
 		for( int a=0; a<ammo_type_all.Length;a++ )
 		{
-			// The layer comes from the root object, but the copies get this object's own layer
-			// when they are spawned.
+			// The layer comes from the root object, and the copies take it too when they are
+			// spawned.
 			ammo_type_all[a].layer = transform.root.gameObject.layer;
 			ammo_type_all[a].SetActive(false);
 		}
@@ -28,6 +28,7 @@ public class weapon_con : MonoBehaviour {
 	}
 	
 	public virtual void ammo_rot ( GameObject ammo_in, int id_in, int total_id_in, float angle_in ) {
+		ammo_in.transform.rotation = transform.rotation * Quaternion.Euler(0, angle_in * id_in / total_id_in, 0);
 	}
 	
 	public virtual void do_weapon_a ( int ammo_type, Vector3 dir_in, float speed_in, float damage_in, int shoots_in ) {
@@ -45,11 +46,12 @@ public class weapon_con : MonoBehaviour {
 			// Every copy starts at this object's position and rotation. ammo_rot then turns it for
 			// its place in the pattern.
 			clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-			clone_ammo.layer = gameObject.layer;
+			clone_ammo.layer = transform.root.gameObject.layer;
 			ammo_rot( clone_ammo , i , 9 ,360);
-			paodan_con paodan_con=null;
+			paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 			paodan_con.damage = (int)damage_in;
 			paodan_con.speed = speed_in;
+			clone_ammo.SetActive(true);
 		}
 	}
 	
@@ -65,11 +67,12 @@ public class weapon_con : MonoBehaviour {
 		for( int i=0; i<6;i++ )
 		{
 			clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-			clone_ammo.layer = gameObject.layer;
+			clone_ammo.layer = transform.root.gameObject.layer;
 			ammo_rot( clone_ammo , a , 6, 360);
-			paodan_con paodan_con=null;
+			paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 			paodan_con.damage = (int)damage_in;
 			paodan_con.speed = speed_in;
+			clone_ammo.SetActive(true);
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
@@ -86,11 +89,12 @@ public class weapon_con : MonoBehaviour {
 		for( int i=0; i<4;i++ )
 		{
 			clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-			clone_ammo.layer = gameObject.layer;
+			clone_ammo.layer = transform.root.gameObject.layer;
 			ammo_rot( clone_ammo , a , 5, 90);
-			paodan_con paodan_con=null;
+			paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 			paodan_con.damage = (int)damage_in;
 			paodan_con.speed = speed_in;
+			clone_ammo.SetActive(true);
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
@@ -106,11 +110,12 @@ public class weapon_con : MonoBehaviour {
 		for( int i=0; i<30;i++ )
 		{
 			clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-			clone_ammo.layer = gameObject.layer;
+			clone_ammo.layer = transform.root.gameObject.layer;
 			ammo_rot( clone_ammo , i , 30 , 180);
-			paodan_con paodan_con=null;
+			paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 			paodan_con.damage = (int)damage_in;
 			paodan_con.speed = speed_in;
+			clone_ammo.SetActive(true);
 			yield return new WaitForSeconds(0.05f);
 		}
 	}
@@ -129,10 +134,11 @@ public class weapon_con : MonoBehaviour {
 			                                                                                      Random.Range(-30, 30),
 			                                                                                      Random.Range(-30, 30) ), 
 			                                                        transform.rotation);
-			clone_ammo.layer = gameObject.layer;
-			paodan_con paodan_con=null;
+			clone_ammo.layer = transform.root.gameObject.layer;
+			paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 			paodan_con.damage = (int)damage_in;
 			paodan_con.speed = speed_in;
+			clone_ammo.SetActive(true);
 		}
 	}
 	
@@ -145,11 +151,12 @@ public class weapon_con : MonoBehaviour {
 		
 		// Spawns a single projectile and then turns it through a full circle.
 		clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-		clone_ammo.layer = gameObject.layer;
+		clone_ammo.layer = transform.root.gameObject.layer;
 
-		paodan_con paodan_con=null;
+		paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 		paodan_con.damage = (int)damage_in;
 		paodan_con.speed = speed_in;
+		clone_ammo.SetActive(true);
 		
 
 		// The projectile turns in 60 steps of 6 degrees each, at about 60 steps per second. The
@@ -172,11 +179,12 @@ public class weapon_con : MonoBehaviour {
 
 
 			clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-			clone_ammo.layer = gameObject.layer;
+			clone_ammo.layer = transform.root.gameObject.layer;
 
-			paodan_con paodan_con=null;
+			paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 			paodan_con.damage = (int)damage_in;
 			paodan_con.speed = speed_in;
+			clone_ammo.SetActive(true);
 	}
 	
 
@@ -193,11 +201,12 @@ public class weapon_con : MonoBehaviour {
 		for( int i=0; i<6;i++ )
 		{
 			clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-			clone_ammo.layer = gameObject.layer;
+			clone_ammo.layer = transform.root.gameObject.layer;
 			ammo_rot( clone_ammo , a , 6, 360);
-			paodan_con paodan_con=null;
+			paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 			paodan_con.damage = (int)damage_in;
 			paodan_con.speed = speed_in;
+			clone_ammo.SetActive(true);
 			yield return new WaitForSeconds(0.1f);
 		}
 	}
@@ -212,11 +221,12 @@ public class weapon_con : MonoBehaviour {
 		 
 		// Fires one copy straight along the flattened direction.
 		clone_ammo = Instantiate(ammo_type_all[ammo_type], transform.position, transform.rotation);
-		clone_ammo.layer = gameObject.layer;
+		clone_ammo.layer = transform.root.gameObject.layer;
 		 
-		paodan_con paodan_con=null;
+		paodan_con paodan_con=clone_ammo.GetComponent<paodan_con>();
 		paodan_con.damage = (int)damage_in;
 		paodan_con.speed = speed_in;
+		clone_ammo.SetActive(true);
 	}
 
 	
