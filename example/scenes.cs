@@ -209,7 +209,7 @@ public static class scenes
 		air.damage = 5f;
 		air.speed = 15f;
 		air.max_hp = 30f;
-		air.rot = 2f;
+		air.rot = 5f;
 		air.weapon_fire = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
