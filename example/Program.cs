@@ -35,7 +35,7 @@ public static class Program
 				if (!scenes.click(w[1], w.Length > 2 ? int.Parse(w[2]) : (int?)null)) Console.WriteLine("no active button " + w[1]);
 				break;
 			case "key": Input.keys_down.Add(w[1]); Engine.frame(); break;
-			case "axis": Input.axes[w[1]] = number(2); break;
+			case "axis": Input.axes[string.Join(" ", w[1..^1])] = number(w.Length - 1); break;
 			case "mouse":
 				Input.mousePosition = new Vector3(number(1), number(2), 0f);
 				Input.mouse_up = true;
