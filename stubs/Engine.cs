@@ -26,7 +26,6 @@ namespace UnityEngine
 			return a_gone || b_gone ? a_gone && b_gone : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override string ToString() { return name; }
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
@@ -314,13 +313,18 @@ namespace UnityEngine
 		/// <summary>Clears the scene, runs its builder, then wakes what it built, as a scene load does.</summary>
 		public static void load(string name)
 		{
+			clear();
+			scene = name;
+			build(builders[name]);
+		}
+
+		static void clear()
+		{
 			foreach (GameObject o in objects.ToArray()) kill(o);
 			destroys.Clear();
 			messages.Clear();
 			touching.Clear();
 			pending_level = null;
-			scene = name;
-			build(builders[name]);
 		}
 
 		/// <summary>Runs a builder with the lifecycle held back until its inspector values are set.</summary>
@@ -390,7 +394,8 @@ namespace UnityEngine
 		public static void reset()
 		{
 			builders.Clear();
-			load_nothing();
+			clear();
+			scene = null;
 			errors.Clear();
 			Resources.clear();
 			Input.axes.Clear();
@@ -399,7 +404,6 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			Application.platform = RuntimePlatform.WindowsPlayer;
 		}
-		static void load_nothing() { builders[""] = () => { }; load(""); }
 
 		internal static void error(Exception e)
 		{
@@ -419,7 +423,7 @@ namespace UnityEngine
 			foreach (Coroutine c in b.routines.ToArray())
 			{
 				if (!b) return;
-				if (c.done || c.ready()) c.step();
+				if (c.ready()) c.step();
 				if (c.done) b.routines.Remove(c);
 			}
 			for (int i = 0; i < b.invokes.Count && b; i++)

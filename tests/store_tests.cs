@@ -110,6 +110,8 @@ public class store_tests
 		string opened = game.output(() => Program.command("mouse 640 360"));
 		Assert.Contains("OpenURL " + meldano.ad_info_cache.ad_info[first].url, opened);
 		Assert.False(ads.ad_plane.activeSelf);
+		Engine.run(5f);
+		Assert.True(meldano.not_first_lunch);
 
 		Engine.load("mainbar");
 		Engine.run(1.1f);
