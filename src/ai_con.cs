@@ -11,7 +11,6 @@ public class ai_con : MonoBehaviour
 	public int ai_level;
 	public bool is_boss;
 	public ship_con ship_con;
-	public GameObject target;
 	private float next_fire;
 
 	public virtual void Start()
@@ -26,13 +25,13 @@ public class ai_con : MonoBehaviour
 		{
 			return;
 		}
-		this.target = this.ship_con.nearest_enemy();
-		if (!this.target)
+		GameObject target = this.ship_con.nearest_enemy();
+		if (!target)
 		{
 			this.ship_con.ship_dir = Vector3.zero;
 			return;
 		}
-		Vector3 dir = this.target.transform.position - this.transform.position;
+		Vector3 dir = target.transform.position - this.transform.position;
 		dir.y = 0f;
 		this.ship_con.ship_dir = dir.normalized;
 		this.ship_con.cam_dir = dir.normalized;
