@@ -369,16 +369,16 @@ namespace UnityEngine
 				if (target) target.SendMessage(m.method, m.value);
 			}
 			foreach (MonoBehaviour b in live())
-				if (!b.started && b.enabled && b.gameObject.activeInHierarchy)
+				if (!b.started && running(b))
 				{
 					b.started = true;
 					if (call(b, "Start", null) is IEnumerator routine) b.StartCoroutine(routine);
 				}
 			foreach (MonoBehaviour b in live())
-				if (b.started && b.enabled && b.gameObject.activeInHierarchy) call(b, "Update", null);
+				if (b.started && running(b)) call(b, "Update", null);
 			foreach (MonoBehaviour b in live()) run_timers(b);
 			foreach (MonoBehaviour b in live())
-				if (b.started && b.enabled && b.gameObject.activeInHierarchy) call(b, "LateUpdate", null);
+				if (b.started && running(b)) call(b, "LateUpdate", null);
 			check_triggers();
 			foreach (var d in destroys.ToArray())
 				if (d.at <= Time.time)
@@ -411,6 +411,8 @@ namespace UnityEngine
 			errors.Add(e);
 			Debug.LogError(e);
 		}
+
+		static bool running(MonoBehaviour b) { return b.enabled && b.gameObject.activeInHierarchy; }
 
 		static MonoBehaviour[] live()
 		{

@@ -175,15 +175,13 @@ public class battle_tests
 		Assert.True(scenes.click("sheild"));
 		Assert.Equal("1", Engine.find("sheild_count").GetComponent<UILabel>().text);
 		Assert.True(ship.in_sheild && ship.sheild_con.sheild_obj.activeSelf);
-		StartCoroutine(ship.do_sheild());
+		ship.StartCoroutine(ship.do_sheild());
 		Assert.Equal(1, ship.sheild_count);
 		Engine.run(5.1f);
 		Assert.False(ship.in_sheild || ship.sheild_con.sheild_obj.activeSelf);
 		Assert.False(game.active("sheild"));
 		Engine.run(2f);
 		Assert.True(game.active("sheild"));
-
-		void StartCoroutine(IEnumerator routine) { ship.StartCoroutine(routine); }
 	}
 
 	[Fact]
