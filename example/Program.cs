@@ -43,12 +43,13 @@ public static class Program
 				break;
 			case "touch":
 				// A touch means a phone: the touch controls read it there.
+				Touch touch = new Touch { position = new Vector2(number(1), number(2)), phase = Enum.Parse<TouchPhase>(w[3], true) };
 				Application.platform = RuntimePlatform.Android;
 				Input.touch_list.Clear();
-				Input.touch_list.Add(new Touch { position = new Vector2(number(1), number(2)), phase = Enum.Parse<TouchPhase>(w[3], true) });
+				Input.touch_list.Add(touch);
 				Engine.frame();
 				break;
-			case "show": Console.WriteLine(show(w[1])); break;
+			case "show": Console.WriteLine(show(string.Join(" ", w[1..]))); break;
 			case "pref": Console.WriteLine(w[1] + " = " + PlayerPrefs.get(w[1])); break;
 			default: Console.WriteLine("unknown command: " + line); break;
 		}

@@ -123,7 +123,7 @@ public static class scenes
 			born.ship_data.shipData[id] = new ship_stats
 			{
 				ship_speed = 6f + id * 0.5f, ship_damage = 20f + id * 5f, ship_armor = 100f + id * 50f, ship_reload = 1.5f - id * 0.05f,
-				ship_missile_count = id / 2, ship_sheild_count = id / 2, ship_aircraft_count = id < 4 ? 0 : id / 2 - 1,
+				ship_missile_count = id / 2 + 1, ship_sheild_count = id / 2 + 1, ship_aircraft_count = id < 4 ? 0 : id / 2 - 1,
 			};
 			born.ship_all[id] = ship("ship" + id);
 			if (id > 0) born.aircraft_all[id - 1] = aircraft("aircraft" + id);

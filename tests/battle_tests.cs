@@ -107,23 +107,25 @@ public class battle_tests
 		Assert.Equal(40f, ship.ship_damage, 3);
 		Assert.Equal(342, player.max_hp);
 		Assert.Equal(1.3f * 0.93f, ship.ship_reload, 3);
-		Assert.Equal((2, 2), (ship.missile_count, ship.sheild_count));
+		Assert.Equal((3, 3), (ship.missile_count, ship.sheild_count));
 		Assert.Equal(8, player.gameObject.layer);
 		Assert.False(player.GetComponent<ai_con>().enabled);
 		Assert.Same(ship, Camera.main.GetComponent<cam_con>().ship_con);
 		Assert.True(game.active("fire") && game.active("missile") && game.active("sheild"));
-		Assert.Equal("2", Engine.find("sheild_count").GetComponent<UILabel>().text);
+		Assert.Equal("3", Engine.find("sheild_count").GetComponent<UILabel>().text);
 		air_ai plane = Assert.Single(game.all<air_ai>());
 		Assert.Same(player.gameObject, plane.mother);
 		Assert.Equal(8, plane.gameObject.layer);
 	}
 
 	[Fact]
-	public void keys_move_the_ship_away_from_the_camera_which_follows_and_shakes_on_fire()
+	public void keys_move_the_ship_away_from_the_camera_which_follows_and_shakes_on_fire_even_after_a_mistyped_touch()
 	{
 		game.mission(0, 1, 0);
 		ship_con ship = game.player().GetComponent<ship_con>();
 		Transform cam = Camera.main.transform;
+		Assert.Equal("Main Camera: active at (0.0, 3.0, -8.0)\n", game.output(() => Program.command("show Main Camera")));
+		Assert.Throws<System.ArgumentException>(() => Program.command("touch 1 1 sideways"));
 		Program.command("axis Vertical 1");
 		Engine.run(3f);
 		Assert.True(ship.transform.position.z > 2f);
@@ -152,36 +154,38 @@ public class battle_tests
 	}
 
 	[Fact]
-	public void fire_missile_and_shield_each_act_once_and_their_buttons_come_back()
+	public void on_ship_0_fire_missile_and_shield_each_act_once_and_hide_their_buttons_for_a_time()
 	{
-		game.mission(0, 1, 4);
+		game.mission(0, 1, 0);
 		ship_con ship = game.player().GetComponent<ship_con>();
+		Assert.True(game.active("fire") && game.active("missile") && game.active("sheild"));
+		Assert.Equal("1", Engine.find("sheild_count").GetComponent<UILabel>().text);
 		Assert.True(scenes.click("fire"));
 		Assert.Single(game.shells(8));
 		Assert.False(game.active("fire"));
 		ship.player_fire();
 		Assert.Single(game.shells(8));
-		Engine.run(1.4f);
+		Engine.run(1.6f);
 		Assert.True(game.active("fire"));
 
+		GameObject nearest = game.enemies().OrderBy(e => Vector3.Distance(e.transform.position, ship.transform.position)).First().gameObject;
 		Assert.True(scenes.click("missile"));
-		Assert.Equal(1, ship.missile_count);
-		Assert.Same(game.enemies()[0].gameObject, game.shells(8).Single(s => s.target).target);
-		Engine.run(4f);
+		Assert.Equal(0, ship.missile_count);
+		Assert.Same(nearest, game.shells(8).Single(s => s.target).target);
+		Engine.run(4.4f);
 		Assert.False(game.active("missile"));
-		Engine.run(0.5f);
+		Engine.run(0.2f);
 		Assert.True(game.active("missile"));
 
 		Assert.True(scenes.click("sheild"));
-		Assert.Equal("1", Engine.find("sheild_count").GetComponent<UILabel>().text);
+		Assert.Equal("0", Engine.find("sheild_count").GetComponent<UILabel>().text);
 		Assert.True(ship.in_sheild && ship.sheild_con.sheild_obj.activeSelf);
-		ship.StartCoroutine(ship.do_sheild());
-		Assert.Equal(1, ship.sheild_count);
+		Program.command("key q");
+		Assert.Equal(0, ship.sheild_count);
 		Engine.run(5.1f);
 		Assert.False(ship.in_sheild || ship.sheild_con.sheild_obj.activeSelf);
-		Assert.False(game.active("sheild"));
 		Engine.run(2f);
-		Assert.True(game.active("sheild"));
+		Assert.False(game.active("sheild"));
 	}
 
 	[Fact]
