@@ -113,6 +113,9 @@ public class battle_tests
 		Assert.Same(ship, Camera.main.GetComponent<cam_con>().ship_con);
 		Assert.True(game.active("fire") && game.active("missile") && game.active("sheild"));
 		Assert.Equal("3", Engine.find("sheild_count").GetComponent<UILabel>().text);
+		Program.command("key q");
+		Program.command("key q");
+		Assert.Equal(2, ship.sheild_count);
 		air_ai plane = Assert.Single(game.all<air_ai>());
 		Assert.Same(player.gameObject, plane.mother);
 		Assert.Equal(8, plane.gameObject.layer);
@@ -184,6 +187,7 @@ public class battle_tests
 		Assert.Equal(0, ship.sheild_count);
 		Engine.run(5.1f);
 		Assert.False(ship.in_sheild || ship.sheild_con.sheild_obj.activeSelf);
+		Assert.False(game.active("sheild"));
 		Engine.run(2f);
 		Assert.False(game.active("sheild"));
 	}
