@@ -353,8 +353,8 @@ public class air_ai : MonoBehaviour
 		this.in_reborn = true;
 		yield return new WaitForSeconds(5f);
 		// After 5 s the aircraft respawns at the mother's position with full hp. The tag goes back
-		// to air and the collider that dead() turned off comes back on.
-		if (this.in_reborn)
+		// to air and the collider that dead() turned off comes back on. Without a mother it stays dead.
+		if (this.in_reborn && this.mother)
 		{
 			this.gameObject.tag = "air";
 			this.GetComponent<Collider>().enabled = true;

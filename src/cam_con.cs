@@ -142,11 +142,13 @@ public class cam_con : MonoBehaviour
 					}
 				}
 			}
-			// With no touches both sticks are released, even if an Ended phase was missed.
+			// With no touches both sticks are released, even if an Ended phase was missed, and the
+			// move offset goes back to zero so the ship stops steering.
 			if (UnityEngine.Input.touchCount == 0)
 			{
 				this.move = false;
 				this.aim = false;
+				this.move_dir2d = Vector2.zero;
 			}
 			Vector3 vector = new Vector3(this.move_dir2d.x, 0f, this.move_dir2d.y);
 			this.move_dir = -vector;

@@ -28,7 +28,7 @@ public class free_coin_con : MonoBehaviour
 	public virtual void  check_time (){
 		var ts = System.DateTime.Now -  System.DateTime.Parse(PlayerPrefs.GetString("freetime"));
 		var m = PlayerPrefs.GetInt("nextmulti");
-		var s = (int)(35 + m*m*15 - ts.TotalSeconds);
+		var s = (int)(20 + m*m*15 - ts.TotalSeconds);
 		if (s < 0 ) s = 0;
 		next_time_uilabel.text = "FREE COINS IN:" + s.ToString() + " s";
 		if (20 + m*m*15 - ts.TotalSeconds  <= 0) {

@@ -162,6 +162,7 @@ public class mark_con : MonoBehaviour {
 				{
 				   	if(mark.layer==8)   //玩家方飞机
 		    	    {					 
+					    if(b>=player_air_mark_all.Length) continue;
 					
 			    	    player_air_mark_all[b].transform.position=GetComponent<Camera>().ViewportToWorldPoint(new Vector3(view_pos.x,view_pos.y,0.35f));  //在没有范围内的地方显示覆盖
 			    	    b=b+1;   //单num增加，这个飞机在视野之内
@@ -170,6 +171,7 @@ public class mark_con : MonoBehaviour {
 					else
 					{            
 					   
+					    if(c>=enemy_air_mark_all.Length) continue;
 					 	enemy_air_mark_all[c].transform.position=GetComponent<Camera>().ViewportToWorldPoint(new Vector3(view_pos.x,view_pos.y,0.35f));  //在没有范围内的地方显示覆盖
 			    	    c=c+1;   //单num增加，这个飞机在视野之内	
 					}

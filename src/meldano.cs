@@ -266,7 +266,7 @@ public class meldano : MonoBehaviour
 		ad_plane.GetComponent<Renderer>().material.mainTexture = ad_tex;
 		if ((bool)uicamera)
 		{
-			uicamera.enabled = true;
+			uicamera.enabled = false;
 		}
 		ad_plane.SetActive(true);
 		in_show = true;

@@ -151,6 +151,10 @@ public class battle_tests
 		Engine.run(2f);
 		Assert.True(ship.transform.position.z > 1f);
 		Program.command("touch 200 400 ended");
+		Engine.run(20f);
+		Vector3 let_go = ship.transform.position;
+		Engine.run(1f);
+		Assert.True(Vector3.Distance(let_go, ship.transform.position) < 0.1f);
 		Program.command("touch 1000 300 began");
 		Program.command("touch 900 300 moved");
 		Assert.True(Camera.main.transform.forward.x < -0.3f);

@@ -78,11 +78,11 @@ public class start_tests
 		PlayerPrefs.SetString("freetime", DateTime.Now.AddSeconds(-10).ToString());
 		Engine.run(1.1f);
 		UILabel label = Engine.find("free_coin_label").GetComponent<UILabel>();
-		Assert.Contains(label.text, new[] { "FREE COINS IN:25 s", "FREE COINS IN:24 s" });
+		Assert.Contains(label.text, new[] { "FREE COINS IN:10 s", "FREE COINS IN:9 s" });
 		Assert.True(label.gameObject.activeSelf);
 		PlayerPrefs.SetString("freetime", DateTime.Now.AddSeconds(-30).ToString());
 		Engine.run(1f);
-		Assert.Contains(label.text, new[] { "FREE COINS IN:5 s", "FREE COINS IN:4 s" });
+		Assert.Equal("FREE COINS IN:0 s", label.text);
 		Assert.False(label.gameObject.activeSelf);
 		Assert.True(game.active("free_coin_button"));
 	}
