@@ -33,27 +33,18 @@ public class air_ai : MonoBehaviour
 		// Scales speed by a random factor in [1, 1.2) so aircraft of one type don't fly in
 		// lockstep.
 		speed *= 1f + UnityEngine.Random.value * 0.2f;
-		int num = UnityEngine.Random.Range(0, 180);
-		Vector3 vector = this.transform.eulerAngles;
-		vector.y = (float)num;
-		Vector3 vector2;
-		Vector3 vector3 = (vector2 = vector);
-		this.transform.eulerAngles = vector3;
-		vector = vector2;
+		Vector3 angles = this.transform.eulerAngles;
+		angles.y = UnityEngine.Random.Range(0, 180);
+		this.transform.eulerAngles = angles;
 		this.cur_hp = this.max_hp;
-		int num2 = 0;
-		GameObject[] array = this.weapon_fire;
-		int num3 = array.Length;
-		while (num2 < num3)
+		foreach (GameObject flash in this.weapon_fire)
 		{
-			array[num2].GetComponent<Renderer>().enabled = false;
-			num2++;
+			flash.GetComponent<Renderer>().enabled = false;
 		}
-		GameObject gameObject = null;
-		gameObject = GameObject.FindWithTag("explo");
-		if (gameObject)
+		GameObject explo = GameObject.FindWithTag("explo");
+		if (explo)
 		{
-			this.explosion_manager = (explosion_manager)gameObject.GetComponent("explosion_manager");
+			this.explosion_manager = (explosion_manager)explo.GetComponent("explosion_manager");
 		}
 	}
 
@@ -63,33 +54,17 @@ public class air_ai : MonoBehaviour
 		// reborn puts them back at the mother.
 		if (this.cur_hp <= 0f)
 		{
-			Vector3 vector = this.transform.position;
-			if (vector.y > -10f)
+			if (this.transform.position.y > -10f)
 			{
-				Vector3 vector2 = this.transform.eulerAngles;
-				float num = vector2.x + Time.deltaTime * 30f;
-				Vector3 vector3 = this.transform.eulerAngles;
-				vector3.x = num;
-				Vector3 vector4;
-				Vector3 vector5 = (vector4 = vector3);
-				this.transform.eulerAngles = vector5;
-				vector3 = vector4;
-				Vector3 vector6 = this.transform.localEulerAngles;
-				float num2 = vector6.z + Time.deltaTime * 600f;
-				Vector3 vector7 = this.transform.localEulerAngles;
-				vector7.z = num2;
-				Vector3 vector8;
-				Vector3 vector9 = (vector8 = vector7);
-				this.transform.localEulerAngles = vector9;
-				vector7 = vector8;
-				Vector3 vector10 = this.transform.position;
-				float num3 = vector10.y - Time.deltaTime;
-				Vector3 vector11 = this.transform.position;
-				vector11.y = num3;
-				Vector3 vector12;
-				Vector3 vector13 = (vector12 = vector11);
-				this.transform.position = vector13;
-				vector11 = vector12;
+				Vector3 angles = this.transform.eulerAngles;
+				angles.x += Time.deltaTime * 30f;
+				this.transform.eulerAngles = angles;
+				Vector3 local_angles = this.transform.localEulerAngles;
+				local_angles.z += Time.deltaTime * 600f;
+				this.transform.localEulerAngles = local_angles;
+				Vector3 position = this.transform.position;
+				position.y -= Time.deltaTime;
+				this.transform.position = position;
 				this.transform.Translate(this.transform.forward * Time.deltaTime * this.speed, Space.World);
 			}
 			return;
@@ -99,40 +74,29 @@ public class air_ai : MonoBehaviour
 		{
 			// rand_height, set in ai, makes the aircraft aim above the target instead of at its
 			// centre.
-			Vector3 vector14 = this.enemy.transform.position + new Vector3(0f, this.rand_height, 0f);
-			Vector3 vector15 = vector14 - this.transform.position;
-			this.dir = vector15.normalized;
+			this.dir = (this.enemy.transform.position + new Vector3(0f, this.rand_height, 0f) - this.transform.position).normalized;
 			this.transform.forward = Vector3.Lerp(this.transform.forward, this.dir, Time.deltaTime * this.rot);
 		}
 		else if (this.action == 1)
 		{
-			Vector3 vector16 = this.mother.transform.position + new Vector3(0f, 6f, 0f);
-			Vector3 vector17 = vector16 - this.transform.position;
-			this.dir = vector17.normalized;
+			this.dir = (this.mother.transform.position + new Vector3(0f, 6f, 0f) - this.transform.position).normalized;
 			this.transform.forward = Vector3.Lerp(this.transform.forward, this.dir, Time.deltaTime * this.rot);
 		}
-		Vector3 vector18 = this.transform.position;
 		// Above 2 units the nose is eased level so the aircraft doesn't dive into the sea. At or
 		// below it the action is forced to 3 and the pitch is rotated upward at 90 degrees per
 		// second.
-		if (vector18.y > 2f)
+		if (this.transform.position.y > 2f)
 		{
-			Vector3 vector19 = this.transform.forward;
-			float num4 = Mathf.Lerp(vector19.y, 0f, Time.deltaTime * this.rot);
-			Vector3 vector20 = this.transform.forward;
-			vector20.y = num4;
-			Vector3 vector21 = vector20;
-			this.transform.forward = vector21;
+			Vector3 forward = this.transform.forward;
+			forward.y = Mathf.Lerp(forward.y, 0f, Time.deltaTime * this.rot);
+			this.transform.forward = forward;
 		}
 		else
 		{
 			this.action = 3;
-			Vector3 vector23 = this.transform.localEulerAngles;
-			float num5 = vector23.x - Time.deltaTime * 90f;
-			Vector3 vector24 = this.transform.localEulerAngles;
-			vector24.x = num5;
-			Vector3 vector25 = vector24;
-			this.transform.localEulerAngles = vector25;
+			Vector3 local_angles = this.transform.localEulerAngles;
+			local_angles.x -= Time.deltaTime * 90f;
+			this.transform.localEulerAngles = local_angles;
 		}
 		if (this.fire)
 		{
@@ -154,22 +118,14 @@ public class air_ai : MonoBehaviour
 		if (Time.time > this.lastfire + 0.2f)
 		{
 			this.lastfire = Time.time;
-			int num = 0;
-			GameObject[] array = this.weapon_fire;
-			int num2 = array.Length;
-			while (num < num2)
+			foreach (GameObject flash in this.weapon_fire)
 			{
-				array[num].GetComponent<Renderer>().enabled = true;
-				num++;
+				flash.GetComponent<Renderer>().enabled = true;
 			}
 			yield return new WaitForSeconds(0.05f);
-			int num3 = 0;
-			GameObject[] array2 = this.weapon_fire;
-			int num4 = array2.Length;
-			while (num3 < num4)
+			foreach (GameObject flash in this.weapon_fire)
 			{
-				array2[num3].GetComponent<Renderer>().enabled = false;
-				num3++;
+				flash.GetComponent<Renderer>().enabled = false;
 			}
 			RaycastHit hit;
 			// Only hits on objects tagged Player in another layer do damage. Layer marks the side,
@@ -194,33 +150,26 @@ public class air_ai : MonoBehaviour
 	/// </summary>
 	public virtual void ai()
 	{
-		GameObject[] array = null;
-		array = GameObject.FindGameObjectsWithTag("Player");
-		float num = 0f;
-		num = 99999f;
+		GameObject[] ships = GameObject.FindGameObjectsWithTag("Player");
+		float nearest = 99999f;
 		this.enemy = null;
-		int num2 = 0;
-		GameObject[] array2 = array;
-		int num3 = array2.Length;
-		while (num2 < num3)
+		for (int i = 0; i < ships.Length; i++)
 		{
-			if (array2[num2].layer == base.gameObject.layer)
+			if (ships[i].layer == base.gameObject.layer)
 			{
 				// Nulls this entry only in the array returned by FindGameObjectsWithTag, so scene
 				// objects are untouched.
-				array2[num2] = null;
+				ships[i] = null;
 			}
 			else
 			{
-				float num4 = 0f;
-				num4 = Vector3.Distance(array2[num2].transform.position, this.transform.position);
-				if (num4 < num)
+				float distance = Vector3.Distance(ships[i].transform.position, this.transform.position);
+				if (distance < nearest)
 				{
-					this.enemy = array2[num2];
-					num = num4;
+					this.enemy = ships[i];
+					nearest = distance;
 				}
 			}
-			num2++;
 		}
 		if (this.enemy)
 		{
@@ -239,13 +188,11 @@ public class air_ai : MonoBehaviour
 		}
 		else if (this.mother)
 		{
-			num = Vector3.Distance(this.mother.transform.position, this.transform.position);
 			// Within 30 units of the mother it wanders instead of homing, so it doesn't circle on
 			// top of the carrier.
-			if (num < 30f)
+			if (Vector3.Distance(this.mother.transform.position, this.transform.position) < 30f)
 			{
-				Vector3 vector = this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f);
-				this.dir = vector.normalized;
+				this.dir = (this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f)).normalized;
 				this.dir.y = UnityEngine.Random.value;
 				this.action = 2;
 			}
@@ -256,17 +203,15 @@ public class air_ai : MonoBehaviour
 		}
 		else
 		{
-			Vector3 vector2 = this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f);
-			this.dir = vector2.normalized;
+			this.dir = (this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f)).normalized;
 			this.dir.y = UnityEngine.Random.value;
 			this.action = 2;
 			this.GetDamage(500f);
 		}
 		if (this.mother)
 		{
-			Vector3 vector3 = this.mother.transform.position;
 			// A mother below y = -4 counts as sunk, and the aircraft is killed with it.
-			if (vector3.y < -4f)
+			if (this.mother.transform.position.y < -4f)
 			{
 				this.GetDamage(500f);
 			}
@@ -275,11 +220,9 @@ public class air_ai : MonoBehaviour
 		{
 			this.GetDamage(500f);
 		}
-		Vector3 vector4 = this.transform.position;
-		if (vector4.y < 2f)
+		if (this.transform.position.y < 2f)
 		{
-			Vector3 vector5 = this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f);
-			this.dir = vector5.normalized;
+			this.dir = (this.transform.forward + this.transform.right * UnityEngine.Random.Range(-3.6f, 3.6f)).normalized;
 			this.dir.y = 1f;
 			this.action = 3;
 		}
@@ -293,30 +236,21 @@ public class air_ai : MonoBehaviour
 		this.fire = false;
 		if (this.cur_hp > 0f && this.enemy)
 		{
-			Vector3 vector = this.enemy.transform.position - this.transform.position;
-			float num = Vector3.Dot(this.transform.forward, vector.normalized);
-			if (num > 0.95f)
+			Vector3 to_enemy = this.enemy.transform.position - this.transform.position;
+			if (Vector3.Dot(this.transform.forward, to_enemy.normalized) > 0.95f)
 			{
 				this.fire = true;
-				int num2 = 0;
-				GameObject[] array = this.weapon_fire;
-				int num3 = array.Length;
-				while (num2 < num3)
+				foreach (GameObject flash in this.weapon_fire)
 				{
-					array[num2].GetComponent<ParticleEmitter>().emit = true;
-					num2++;
+					flash.GetComponent<ParticleEmitter>().emit = true;
 				}
 			}
 		}
 		if (!this.fire)
 		{
-			int num4 = 0;
-			GameObject[] array2 = this.weapon_fire;
-			int num5 = array2.Length;
-			while (num4 < num5)
+			foreach (GameObject flash in this.weapon_fire)
 			{
-				array2[num4].GetComponent<ParticleEmitter>().emit = false;
-				num4++;
+				flash.GetComponent<ParticleEmitter>().emit = false;
 			}
 		}
 	}
@@ -371,16 +305,14 @@ public class air_ai : MonoBehaviour
 		{
 			return;
 		}
-		paodan_con paodan_con = null;
-		paodan_con = (paodan_con)other.GetComponent("paodan_con");
+		paodan_con paodan_con = (paodan_con)other.GetComponent("paodan_con");
 		// Player shells from another layer do damage only while alive, but they are destroyed on
 		// contact either way.
 		if (paodan_con && paodan_con.gameObject.layer != base.gameObject.layer)
 		{
-			float num = paodan_con.damage;
 			if (this.cur_hp > 0f)
 			{
-				this.GetDamage(num);
+				this.GetDamage(paodan_con.damage);
 				this.explosion_manager.do_explosion_small((other.transform.position + this.transform.position) / 2f);
 			}
 			UnityEngine.Object.Destroy(other.gameObject);
