@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Boo.Lang.Runtime;
-using Extensions = UnityScript.Lang.Extensions;
 using Array = UnityScript.Lang.Array;
 
 /// <summary>
@@ -48,7 +47,7 @@ public class meldano : MonoBehaviour
 		showed = false;
 		StartCoroutine(this.mark_lunch());
 		uicamera = (UICamera)UnityEngine.Object.FindObjectOfType(typeof(UICamera));
-		ad_tex = (Texture2D)null;
+		ad_tex = null;
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			game_platform = "android";
@@ -82,7 +81,7 @@ public class meldano : MonoBehaviour
 		// fetched or taken from the cache.
 		if (ad_info_cache != null)
 		{
-			if (Extensions.get_length((System.Array)ad_info_cache.ad_info) > 0)
+			if (ad_info_cache.ad_info.Length > 0)
 			{
 				ad_info_cache_watch = ad_info_cache;
 				this.get_next_show_ad_id();
@@ -103,11 +102,10 @@ public class meldano : MonoBehaviour
 
 	public virtual void check_show_ad()
 	{
-		float num = 0f;
-		num = 200f;
+		float time_space = 200f;
 		if (ad_info_cache != null)
 		{
-			num = ad_info_cache.time_space;
+			time_space = ad_info_cache.time_space;
 		}
 		// Proceeds only inside the first 3 seconds of a later launch, or within the first 6
 		// seconds of the first one.
@@ -117,11 +115,11 @@ public class meldano : MonoBehaviour
 		}
 		// A zero last_show_time means nothing has been shown yet, so the interval check is
 		// skipped.
-		if (!(Time.time - last_show_time > num) && !(last_show_time == 0f))
+		if (!(Time.time - last_show_time > time_space) && !(last_show_time == 0f))
 		{
 			return;
 		}
-		if (!showed && (bool)ad_tex && ad_info_cache != null)
+		if (!showed && ad_tex && ad_info_cache != null)
 		{
 			// Narrow textures are refetched instead of shown; downloads keep only images wider
 			// than 760.
@@ -146,13 +144,13 @@ public class meldano : MonoBehaviour
 		{
 			print(www.text);
 			ad_all ad_show = JsonUtility.FromJson<ad_all>(www.text);
-			if (ad_show != null && Extensions.get_length((System.Array)ad_show.ad_info) > 0)
+			if (ad_show != null && ad_show.ad_info.Length > 0)
 			{
 				ad_info_cache_watch = ad_show;
 				ad_info_cache = ad_show;
 				this.get_next_show_ad_id();
 				// The texture cache is sized to the new list, so indexes into it match ad_info.
-				tex_cache = new Texture2D[Extensions.get_length((System.Array)ad_info_cache.ad_info)];
+				tex_cache = new Texture2D[ad_info_cache.ad_info.Length];
 				StartCoroutine(this.download_ad_tex());
 			}
 		}
@@ -165,26 +163,25 @@ public class meldano : MonoBehaviour
 	public virtual void get_next_show_ad_id()
 	{
 		cur_ad_id = 99;
-		float num = 0f;
-		num = UnityEngine.Random.value;
+		float roll = UnityEngine.Random.value;
 		if (ad_info_cache == null)
 		{
 			return;
 		}
-		float num2 = 0f;
-		float num3 = 0f;
+		float total_weight = 0f;
+		float weight_sum = 0f;
 		// Before the first show, every ad counts; afterwards only_first ads are left out of the
 		// weighting.
 		if (last_show_time == 0f)
 		{
-			for (int i = 0; i < Extensions.get_length((System.Array)ad_info_cache.ad_info); i++)
+			for (int i = 0; i < ad_info_cache.ad_info.Length; i++)
 			{
-				num2 += ad_info_cache.ad_info[i].weight;
+				total_weight += ad_info_cache.ad_info[i].weight;
 			}
-			for (int j = 0; j < Extensions.get_length((System.Array)ad_info_cache.ad_info); j++)
+			for (int j = 0; j < ad_info_cache.ad_info.Length; j++)
 			{
-				num3 += ad_info_cache.ad_info[j].weight;
-				if (!(num > num3 / num2) && !RuntimeServices.op_Member(j, (System.Collections.IList)showed_ad_id))
+				weight_sum += ad_info_cache.ad_info[j].weight;
+				if (!(roll > weight_sum / total_weight) && !RuntimeServices.op_Member(j, showed_ad_id))
 				{
 					cur_ad_id = j;
 					break;
@@ -193,26 +190,26 @@ public class meldano : MonoBehaviour
 			// If every candidate was already shown, fall back to a uniform random index.
 			if (cur_ad_id == 99)
 			{
-				cur_ad_id = UnityEngine.Random.Range(0, Extensions.get_length((System.Array)ad_info_cache.ad_info));
+				cur_ad_id = UnityEngine.Random.Range(0, ad_info_cache.ad_info.Length);
 			}
 		}
 		else
 		{
-			for (int k = 0; k < Extensions.get_length((System.Array)ad_info_cache.ad_info); k++)
+			for (int k = 0; k < ad_info_cache.ad_info.Length; k++)
 			{
 				if (ad_info_cache.ad_info[k].only_first == 0)
 				{
-					num2 += ad_info_cache.ad_info[k].weight;
+					total_weight += ad_info_cache.ad_info[k].weight;
 				}
 			}
-			for (int l = 0; l < Extensions.get_length((System.Array)ad_info_cache.ad_info); l++)
+			for (int l = 0; l < ad_info_cache.ad_info.Length; l++)
 			{
 				if (ad_info_cache.ad_info[l].only_first != 0)
 				{
 					continue;
 				}
-				num3 += ad_info_cache.ad_info[l].weight;
-				if (!(num > num3 / num2) && !RuntimeServices.op_Member(l, (System.Collections.IList)showed_ad_id))
+				weight_sum += ad_info_cache.ad_info[l].weight;
+				if (!(roll > weight_sum / total_weight) && !RuntimeServices.op_Member(l, showed_ad_id))
 				{
 					cur_ad_id = l;
 					break;
@@ -224,18 +221,18 @@ public class meldano : MonoBehaviour
 			}
 			// Up to three rerolls try to avoid an only_first ad, but the last roll is kept even if
 			// it is one.
-			cur_ad_id = UnityEngine.Random.Range(0, Extensions.get_length((System.Array)ad_info_cache.ad_info));
+			cur_ad_id = UnityEngine.Random.Range(0, ad_info_cache.ad_info.Length);
 			if (ad_info_cache.ad_info[cur_ad_id].only_first == 1)
 			{
-				cur_ad_id = UnityEngine.Random.Range(0, Extensions.get_length((System.Array)ad_info_cache.ad_info));
+				cur_ad_id = UnityEngine.Random.Range(0, ad_info_cache.ad_info.Length);
 			}
 			if (ad_info_cache.ad_info[cur_ad_id].only_first == 1)
 			{
-				cur_ad_id = UnityEngine.Random.Range(0, Extensions.get_length((System.Array)ad_info_cache.ad_info));
+				cur_ad_id = UnityEngine.Random.Range(0, ad_info_cache.ad_info.Length);
 			}
 			if (ad_info_cache.ad_info[cur_ad_id].only_first == 1)
 			{
-				cur_ad_id = UnityEngine.Random.Range(0, Extensions.get_length((System.Array)ad_info_cache.ad_info));
+				cur_ad_id = UnityEngine.Random.Range(0, ad_info_cache.ad_info.Length);
 			}
 		}
 	}
@@ -248,13 +245,13 @@ public class meldano : MonoBehaviour
 		{
 			WWW www = new WWW(ad_info_cache.ad_info[cur_ad_id].pic);
 			yield return www;
-			if (string.IsNullOrEmpty(www.error) && (bool)www.texture && www.texture.width > 760)
+			if (string.IsNullOrEmpty(www.error) && www.texture && www.texture.width > 760)
 			{
 				ad_tex = www.texture;
 				tex_cache[cur_ad_id] = ad_tex;
 			}
 		}
-		else if ((bool)tex_cache[cur_ad_id])
+		else if (tex_cache[cur_ad_id])
 		{
 			ad_tex = tex_cache[cur_ad_id];
 			print("use cache tex!");
@@ -264,7 +261,7 @@ public class meldano : MonoBehaviour
 	public virtual void show_ad()
 	{
 		ad_plane.GetComponent<Renderer>().material.mainTexture = ad_tex;
-		if ((bool)uicamera)
+		if (uicamera)
 		{
 			uicamera.enabled = false;
 		}
@@ -272,9 +269,9 @@ public class meldano : MonoBehaviour
 		in_show = true;
 		showed = true;
 		// The id is recorded once so later weighted picks pass over it.
-		if (!RuntimeServices.op_Member(cur_ad_id, (System.Collections.IList)showed_ad_id))
+		if (!RuntimeServices.op_Member(cur_ad_id, showed_ad_id))
 		{
-			Array array = new Array((System.Collections.IEnumerable)showed_ad_id);
+			Array array = new Array(showed_ad_id);
 			array.Add(cur_ad_id);
 			showed_ad_id = array.ToBuiltin(typeof(int)) as int[];
 		}
@@ -289,7 +286,7 @@ public class meldano : MonoBehaviour
 
 	public virtual void close_ad()
 	{
-		if ((bool)uicamera)
+		if (uicamera)
 		{
 			uicamera.enabled = true;
 		}
@@ -302,7 +299,7 @@ public class meldano : MonoBehaviour
 		if (in_show && Input.GetMouseButtonUp(0))
 		{
 			Ray ray = GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
-			RaycastHit hitInfo = default(RaycastHit);
+			RaycastHit hitInfo;
 			if (Physics.Raycast(ray, out hitInfo, 100f))
 			{
 				if (hitInfo.collider.gameObject == ad_plane)

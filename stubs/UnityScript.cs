@@ -1,5 +1,5 @@
-// Stand-ins for the UnityScript and Boo runtime helpers that the converted scripts call: the
-// growable Array, its length extension, and Boo's membership test.
+// Stand-ins for the UnityScript and Boo runtime helpers that the scripts call: the growable
+// Array and Boo's membership test.
 using System.Collections;
 
 namespace UnityScript.Lang
@@ -9,11 +9,6 @@ namespace UnityScript.Lang
 		public Array() { }
 		public Array(IEnumerable items) { foreach (object item in items) Add(item); }
 		public System.Array ToBuiltin(System.Type type) { return ToArray(type); }
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array) { return array.Length; }
 	}
 }
 
