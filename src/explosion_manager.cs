@@ -24,10 +24,8 @@ public class explosion_manager : MonoBehaviour
 	public UnityEngine.AudioClip sheildsound;
 	
 	public virtual void  Start (){
-		                        var ie = transform.GetEnumerator ();
-		                        while (ie.MoveNext ()) {
-									var child = (Transform)ie.Current;
-									child.gameObject.SetActive(false);
+		foreach (Transform child in transform) {
+			child.gameObject.SetActive(false);
 		}
 		explosion_small.SetActive(true);
 		hit_small.SetActive(true);

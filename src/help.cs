@@ -46,9 +46,7 @@ public class help : MonoBehaviour
 	}
 	
 	public virtual void  off_help (){
-		var ie = help_all.GetEnumerator (); 
-		while (ie.MoveNext ()) { 
-			var child = (GameObject)ie.Current;
+		foreach (GameObject child in help_all) {
 			child.SetActive(false);
 		}
 	}

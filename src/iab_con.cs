@@ -58,10 +58,8 @@ public class iab_con : MonoBehaviour
 	
 	public virtual void  iab_paid_list_com ( System.Collections.ArrayList list  ){
 		
-		                        var ie = list.GetEnumerator ();
-		                        while (ie.MoveNext ()) {
-									var child = ie.Current;
-									paid_iab .Add(child.ToString());
+		foreach (object child in list) {
+			paid_iab.Add(child.ToString());
 		}
 
 	}
