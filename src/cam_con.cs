@@ -94,7 +94,7 @@ public class cam_con : MonoBehaviour
 			// Each origin drifts slowly toward the finger, so a held offset shrinks over time.
 			for (int i = 0; i < UnityEngine.Input.touchCount; i++)
 			{
-				if (UnityEngine.Input.touches[i].position.x < (float)(Screen.width / 2))
+				if (UnityEngine.Input.touches[i].position.x < Screen.width / 2)
 				{
 					if (UnityEngine.Input.touches[i].phase == TouchPhase.Began)
 					{
@@ -124,17 +124,17 @@ public class cam_con : MonoBehaviour
 					{
 						this.aim_dir.x = this.touch_range;
 					}
-					else if (this.aim_dir.x < 0f - this.touch_range)
+					else if (this.aim_dir.x < -this.touch_range)
 					{
-						this.aim_dir.x = 0f - this.touch_range;
+						this.aim_dir.x = -this.touch_range;
 					}
 					if (this.aim_dir.y > this.touch_range)
 					{
 						this.aim_dir.y = this.touch_range;
 					}
-					else if (this.aim_dir.y < 0f - this.touch_range)
+					else if (this.aim_dir.y < -this.touch_range)
 					{
-						this.aim_dir.y = 0f - this.touch_range;
+						this.aim_dir.y = -this.touch_range;
 					}
 					if (UnityEngine.Input.touches[i].phase == TouchPhase.Ended)
 					{
@@ -150,17 +150,15 @@ public class cam_con : MonoBehaviour
 				this.aim = false;
 				this.move_dir2d = Vector2.zero;
 			}
-			Vector3 vector = new Vector3(this.move_dir2d.x, 0f, this.move_dir2d.y);
-			this.move_dir = -vector;
+			this.move_dir = -new Vector3(this.move_dir2d.x, 0f, this.move_dir2d.y);
 		}
 		// Input is turned into camera space and flattened so that "forward" means away from the
 		// camera along the water.
 		this.move_dir = this.transform.TransformDirection(this.move_dir);
 		this.move_dir.y = 0f;
 		this.ship_con.ship_dir = Vector3.Lerp(this.ship_con.ship_dir, this.move_dir, Time.deltaTime * 0.3f);
-		Vector3 vector3 = this.transform.forward;
-		vector3.y = 0f;
-		this.cam_dir_out = vector3;
+		this.cam_dir_out = this.transform.forward;
+		this.cam_dir_out.y = 0f;
 		this.ship_con.cam_dir = this.cam_dir_out;
 		this.shake = this.ship_con.fireing;
 	}

@@ -16,7 +16,7 @@ public class config_contrl : MonoBehaviour
 		if (this.audiosource)
 		{
 			// The music pref is read as 0 or 1: 1 mutes and 0 gives full volume.
-			this.audiosource.volume = 1f - (float)UnityEngine.PlayerPrefs.GetInt("music");
+			this.audiosource.volume = 1f - UnityEngine.PlayerPrefs.GetInt("music");
 		}
 		if (this.lights)
 		{

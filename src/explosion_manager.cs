@@ -45,15 +45,13 @@ public class explosion_manager : MonoBehaviour
 	
 	public virtual void  do_explosion_big ( Vector3 pos  ){
 		
-		UnityEngine.GameObject EffectInstance = null;
-		EffectInstance = ((UnityEngine.GameObject)Instantiate(explosion_big, pos, this.transform.rotation));
+		UnityEngine.GameObject EffectInstance = Instantiate(explosion_big, pos, this.transform.rotation);
 		EffectInstance.SetActive(true);
 	}
 	
 	
 	public virtual void  do_explosion_mid ( Vector3 pos  ){
-		UnityEngine.GameObject EffectInstance = null;
-		EffectInstance = ((UnityEngine.GameObject)Instantiate(explosion_mid, pos, this.transform.rotation));
+		UnityEngine.GameObject EffectInstance = Instantiate(explosion_mid, pos, this.transform.rotation);
 		EffectInstance.SetActive(true);
 	}
 	
@@ -65,22 +63,19 @@ public class explosion_manager : MonoBehaviour
 	
 	
 	public virtual void  do_smoke_big ( Vector3 pos  ){
-		UnityEngine.GameObject EffectInstance = null;
-		EffectInstance = ((UnityEngine.GameObject)Instantiate(smoke_big, pos, this.transform.rotation));
+		UnityEngine.GameObject EffectInstance = Instantiate(smoke_big, pos, this.transform.rotation);
 		EffectInstance.SetActive(true);
 	}
 	
 	public virtual void  do_spark ( Vector3 pos  ){
-		UnityEngine.GameObject EffectInstance = null;
-		EffectInstance = ((UnityEngine.GameObject)Instantiate(spark, pos, this.transform.rotation));
+		UnityEngine.GameObject EffectInstance = Instantiate(spark, pos, this.transform.rotation);
 		EffectInstance.SetActive(true);
 	}
 	
 	public virtual void  do_smoke_trail ( int num , Vector3 pos  ){
 		var i = 0;
 		while(i < num){
-			UnityEngine.GameObject EffectInstance = null;
-			EffectInstance = ((UnityEngine.GameObject)Instantiate(smoke_trail, pos, this.transform.rotation));
+			UnityEngine.GameObject EffectInstance = Instantiate(smoke_trail, pos, this.transform.rotation);
 			EffectInstance.SetActive(true);
 			i ++;
 		}
@@ -90,8 +85,7 @@ public class explosion_manager : MonoBehaviour
 	public virtual void  do_smoke_trail_small ( int num , Vector3 pos  ){
 		var i = 0;
 		while(i < num){
-			UnityEngine.GameObject EffectInstance = null;
-			EffectInstance = ((UnityEngine.GameObject)Instantiate(smoke_trail_small, pos, this.transform.rotation));
+			UnityEngine.GameObject EffectInstance = Instantiate(smoke_trail_small, pos, this.transform.rotation);
 			EffectInstance.SetActive(true);
 			i ++;
 		}

@@ -74,13 +74,12 @@ public class hp_con : MonoBehaviour
 	
 	public virtual void  OnTriggerEnter ( Collider other  ){
 		if(other.gameObject.layer == gameObject.layer) return;
-		paodan_con paodan_con_obj; 
-		paodan_con_obj = (paodan_con)other.GetComponent("paodan_con");
+		paodan_con paodan_con_obj = (paodan_con)other.GetComponent("paodan_con");
 		if(paodan_con_obj){
 			if(paodan_con_obj.gameObject.layer != gameObject.layer){
 				var damage_check = paodan_con_obj.damage;
 				if(cur_hp>0 && !ship_con.in_sheild){
-					GetDamage((int)damage_check);
+					GetDamage(damage_check);
 					this.explosion_manager.do_explosion_small((other.transform.position +transform.position)/2);
 				}else if(cur_hp>0 && ship_con.in_sheild){
 					this.explosion_manager.do_hit_sheild((other.transform.position +transform.position)/2 + new Vector3(0,1,0));
