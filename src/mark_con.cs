@@ -6,8 +6,8 @@ using UnityEngine.UI;
 /// </summary>
 public class mark_con : MonoBehaviour {
 
-	public int b;   //数值，记录当前UI数
-	public int c;   //数值，记录当前UI数
+	public int player_air_mark_count;   //数值，记录当前UI数
+	public int enemy_air_mark_count;   //数值，记录当前UI数
 
 	public GameObject boss_mark;  //预制体，boss头上标记（非小地图）
 
@@ -148,43 +148,43 @@ public class mark_con : MonoBehaviour {
 		
 	
 		//刷新飞机标记
-		b=0;
-		c=0;
+		player_air_mark_count=0;
+		enemy_air_mark_count=0;
 
 		foreach(GameObject mark in all_air)   //对检测组里每个飞机
 		{
 			view_pos=GetComponent<Camera>().WorldToViewportPoint(mark.transform.position);   //这个飞机在视野中的位置		
 				
 			    // Planes use the reverse test from ships and are marked only at view z of 1 or
-			    // less. b and c count the player and enemy markers used, so each side is limited
+			    // less. The mark counts hold the player and enemy markers used, so each side is limited
 			    // to 20 planes in view.
 			    if(view_pos.z<=1)    //如果这个飞机在视野之内
 				{
 				   	if(mark.layer==8)   //玩家方飞机
 		    	    {					 
-					    if(b>=player_air_mark_all.Length) continue;
+					    if(player_air_mark_count>=player_air_mark_all.Length) continue;
 					
-			    	    player_air_mark_all[b].transform.position=GetComponent<Camera>().ViewportToWorldPoint(new Vector3(view_pos.x,view_pos.y,0.35f));  //在没有范围内的地方显示覆盖
-			    	    b=b+1;   //单num增加，这个飞机在视野之内
+			    	    player_air_mark_all[player_air_mark_count].transform.position=GetComponent<Camera>().ViewportToWorldPoint(new Vector3(view_pos.x,view_pos.y,0.35f));  //在没有范围内的地方显示覆盖
+			    	    player_air_mark_count=player_air_mark_count+1;   //单num增加，这个飞机在视野之内
 					    	
 			    	}
 					else
 					{            
 					   
-					    if(c>=enemy_air_mark_all.Length) continue;
-					 	enemy_air_mark_all[c].transform.position=GetComponent<Camera>().ViewportToWorldPoint(new Vector3(view_pos.x,view_pos.y,0.35f));  //在没有范围内的地方显示覆盖
-			    	    c=c+1;   //单num增加，这个飞机在视野之内	
+					    if(enemy_air_mark_count>=enemy_air_mark_all.Length) continue;
+					 	enemy_air_mark_all[enemy_air_mark_count].transform.position=GetComponent<Camera>().ViewportToWorldPoint(new Vector3(view_pos.x,view_pos.y,0.35f));  //在没有范围内的地方显示覆盖
+			    	    enemy_air_mark_count=enemy_air_mark_count+1;   //单num增加，这个飞机在视野之内	
 					}
 				}
 
 		}	
 		
 		
-		// Markers from index c upward were not placed this frame and are parked at the local
+		// Markers from the used count upward were not placed this frame and are parked at the local
 		// origin to hide them.
 		for(int i=0;i<enemy_air_mark_all.Length;i++)   //对每个小地图飞机标记
 		{
-			if(i>=c)
+			if(i>=enemy_air_mark_count)
 			{
 			        enemy_air_mark_all[i].transform.localPosition=Vector3.zero;   //剩余的飞机标记设定为隐藏
 			}
@@ -192,7 +192,7 @@ public class mark_con : MonoBehaviour {
 
 		for(int i=0;i<player_air_mark_all.Length;i++)   //对每个小地图飞机标记
 		{
-			if(i>=b)
+			if(i>=player_air_mark_count)
 			{
 			        player_air_mark_all[i].transform.localPosition=Vector3.zero;   //剩余的飞机标记设定为隐藏
 			}
