@@ -33,7 +33,7 @@ public class meldano : MonoBehaviour
 	[NonSerialized]
 	public static Texture2D[] tex_cache;
 	[NonSerialized]
-	public static bool not_first_lunch;
+	public static bool not_first_launch;
 
 	public meldano()
 	{
@@ -45,7 +45,7 @@ public class meldano : MonoBehaviour
 		meldano_url = string.Empty;
 		start_time = Time.time;
 		showed = false;
-		StartCoroutine(this.mark_lunch());
+		StartCoroutine(this.mark_launch());
 		uicamera = (UICamera)UnityEngine.Object.FindObjectOfType(typeof(UICamera));
 		ad_tex = null;
 		if (Application.platform == RuntimePlatform.Android)
@@ -94,10 +94,10 @@ public class meldano : MonoBehaviour
 		}
 	}
 
-	public virtual IEnumerator mark_lunch()
+	public virtual IEnumerator mark_launch()
 	{
 		yield return new WaitForSeconds(6f);
-		not_first_lunch = true;
+		not_first_launch = true;
 	}
 
 	public virtual void check_show_ad()
@@ -109,7 +109,7 @@ public class meldano : MonoBehaviour
 		}
 		// Proceeds only inside the first 3 seconds of a later launch, or within the first 6
 		// seconds of the first one.
-		if ((Time.time - start_time > 3f || !not_first_lunch) && (not_first_lunch || Time.time - start_time > 6f))
+		if ((Time.time - start_time > 3f || !not_first_launch) && (not_first_launch || Time.time - start_time > 6f))
 		{
 			return;
 		}

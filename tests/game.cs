@@ -22,7 +22,7 @@ public static class game
 		meldano.ad_info_cache = null;
 		meldano.showed_ad_id = null;
 		meldano.last_show_time = 0f;
-		meldano.not_first_lunch = false;
+		meldano.not_first_launch = false;
 		UnityEngine.Random.InitState(7);
 		scenes.register();
 		Engine.load(scene);

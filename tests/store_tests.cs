@@ -111,7 +111,7 @@ public class store_tests
 		Assert.Contains("OpenURL " + meldano.ad_info_cache.ad_info[first].url, opened);
 		Assert.False(ads.ad_plane.activeSelf);
 		Engine.run(5f);
-		Assert.True(meldano.not_first_lunch);
+		Assert.True(meldano.not_first_launch);
 
 		Engine.load("mainbar");
 		Engine.run(1.1f);
