@@ -105,14 +105,14 @@ public class ship_con : MonoBehaviour
 	public virtual GameObject nearest_enemy()
 	{
 		GameObject enemy = null;
-		float num = 99999f;
+		float nearest = 99999f;
 		foreach (GameObject ship in GameObject.FindGameObjectsWithTag("Player"))
 		{
-			float num2 = Vector3.Distance(ship.transform.position, this.transform.position);
-			if (ship.layer != this.gameObject.layer && num2 < num)
+			float distance = Vector3.Distance(ship.transform.position, this.transform.position);
+			if (ship.layer != this.gameObject.layer && distance < nearest)
 			{
 				enemy = ship;
-				num = num2;
+				nearest = distance;
 			}
 		}
 		return enemy;
